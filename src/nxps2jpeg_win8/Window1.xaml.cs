@@ -43,8 +43,7 @@ namespace nxpstest1
                 UpdateProgressBarDelegate updProgress
                    = new UpdateProgressBarDelegate(progressBar1.SetValue);
 
-                string xpsPath = App.srcFile;
-                XpsDocument xpsd = new XpsDocument(xpsPath, System.IO.FileAccess.Read);
+                XpsDocument xpsd = new XpsDocument(App.srcFile, System.IO.FileAccess.Read);
                 FixedDocumentSequence fds = xpsd.GetFixedDocumentSequence();
                 DocumentPaginator paginator = fds.DocumentPaginator;
                 this.progressBar1.Maximum = paginator.PageCount - 1;
